@@ -1,0 +1,409 @@
+using System;
+
+namespace COMMUNITYconverters
+{
+
+    //#####################################################################################
+    //#####################################################################################
+    public class GetPropertyValue : System.Windows.Data.IMultiValueConverter
+    {
+
+        //============================================================
+        public object Convert(
+            object[] values
+            , System.Type targetType
+            , object parameter
+            , System.Globalization.CultureInfo culture
+        )
+        {
+
+            //  0 GetProperties
+            //  1 PropertyName
+
+            if (
+                string.IsNullOrEmpty(values[0].ToString())
+                || string.IsNullOrEmpty(values[1].ToString())
+            )
+            {
+                // Slot 0 must be the text built by GetProperties, with "Key<value/>" headers.
+                return null;
+            }
+
+            string GetProperties = (string)values[0];
+            string PropertyName = (string)values[1];
+
+
+
+            //#########################################################
+            string canvasW = StringExtensions.KeyValue(GetProperties, "CanvasW");
+            string canvasH = StringExtensions.KeyValue(GetProperties, "CanvasH");
+            string themePath = StringExtensions.KeyValue(GetProperties, "ThemePath");
+            string selectedTheme = StringExtensions.KeyValue(GetProperties, "ThemeName");
+            // "SelectedPlatform" here holds the game, and "SelectedGame" holds the template,
+            // because of the header order in GetProperties.
+            string selectedPlatform = Functions.ScrubInvalidCharactersFromString(StringExtensions.KeyValue(GetProperties, "SelectedPlatform"));
+            string selectedGame = StringExtensions.KeyValue(GetProperties, "SelectedGame");
+
+
+
+            // Zero or missing canvas sizes, or no theme, give null so scaling never uses a zero
+            // screen size.
+            if (
+                string.IsNullOrEmpty(canvasW) || string.IsNullOrEmpty(canvasH)
+                || canvasW == "0" || canvasH == "0"
+                || string.IsNullOrEmpty(themePath)
+                || string.IsNullOrEmpty(selectedTheme)
+            )
+            {
+                return null;
+            }
+
+
+
+            string outputValue = "";
+            double designerResolutionW = 0;
+            double designerResolutionH = 0;
+
+            outputValue = StringExtensions.KeyValue(GetProperties, PropertyName);
+
+
+
+            string propertyConversionType = "";
+            int segmentLength = PropertyName.Length;
+
+            // The type is the text from the first "_" on, e.g. "Title_FontSize" gives "_FontSize";
+            // a name with no "_" is returned unscaled.
+            int indexSegment = PropertyName.IndexOf("_", 0);
+
+            if (indexSegment != -1)
+            {
+                int segmentCount = segmentLength - indexSegment;
+                propertyConversionType = PropertyName.Substring(indexSegment, segmentCount);
+            }
+
+
+
+            if (propertyConversionType == "_X"
+                || propertyConversionType == "_Y"
+                || propertyConversionType == "_W"
+                || propertyConversionType == "_H"
+                || propertyConversionType == "_V"
+
+                || propertyConversionType == "_HorizontalSpacing"
+                || propertyConversionType == "_VerticalSpacing"
+
+
+
+                || propertyConversionType == "_FontSize"
+
+
+                || propertyConversionType == "_BorderThickness"
+                || propertyConversionType == "_Margin"
+                || propertyConversionType == "_CornerRadius"
+
+                || propertyConversionType == "_EffectShadowDepth"
+
+            )
+            {
+
+                double deviceResolutionW = double.Parse(canvasW);
+                double deviceResolutionH = double.Parse(canvasH);
+                
+
+
+
+                // Width is parsed with the current culture but height with invariant culture, so a
+                // decimal width may parse differently.
+                designerResolutionW = double.Parse(StringExtensions.KeyValue(GetProperties, "Editor_ResolutionW"));
+                designerResolutionH = double.Parse(StringExtensions.KeyValue(GetProperties, "Editor_ResolutionH"), System.Globalization.NumberFormatInfo.InvariantInfo);
+
+
+
+                double deviceToDesignerAgg_W;
+                try
+                {
+                    // Ratios are screen size over design size; e.g. 3840 over 1920 gives 2, so X
+                    // 100 becomes 200.
+                    deviceToDesignerAgg_W = deviceResolutionW / designerResolutionW;
+                }
+                catch
+                {
+                    deviceToDesignerAgg_W = 0;
+                }
+
+                double deviceToDassignerAgg_H;
+                try
+                {
+                    deviceToDassignerAgg_H = deviceResolutionH / designerResolutionH;
+                }
+                catch
+                {
+                    deviceToDassignerAgg_H = 0;
+                }
+
+
+
+                double outputDouble = 0;
+                try
+                {
+                    outputDouble = double.Parse(outputValue);
+                }
+                catch
+                {
+                    outputDouble = 0;
+                }
+
+
+
+                switch (propertyConversionType)
+                {
+
+
+
+                    case "_X":
+                    case "_W":
+                    case "_HorizontalSpacing":
+
+                        outputDouble = deviceToDesignerAgg_W * outputDouble;
+
+                        outputValue = outputDouble.ToString();
+                        outputValue = outputValue.Replace(",", ".");
+
+                        break;
+
+
+                    case "_Y":
+                    case "_H":
+                    case "_V":
+                    case "_EffectShadowDepth":
+
+                    case "_VerticalSpacing":
+                        
+                        outputDouble = deviceToDassignerAgg_H * outputDouble;
+
+                        outputValue = outputDouble.ToString();
+                        outputValue = outputValue.Replace(",", ".");
+
+                        break;
+
+
+
+                    case "_FontSize":
+                        try
+                        {
+                            // Font size is relative to design height, e.g. 24 at 1080 on 720 gives
+                            // 16.
+                            double scaledVal = outputDouble / designerResolutionH;
+                            outputDouble = scaledVal * deviceResolutionH;
+
+                        }
+                        catch
+                        {
+                            outputDouble = 0;
+                        }
+                        outputValue = outputDouble.ToString();
+                        outputValue = outputValue.Replace(",", ".");
+
+                        break;
+                        
+
+                    case "_BorderThickness":
+
+                        // Border thickness uses the height ratio for all sides.
+                        string[] cornerValuesCorner = outputValue.Split(',');
+                        outputValue = "";
+                        foreach (string eachValue in cornerValuesCorner)
+                        {
+                            outputDouble = double.Parse(eachValue);
+                            outputDouble = deviceToDassignerAgg_H * outputDouble;
+                            string converted = outputDouble.ToString();
+                            converted = converted.Replace(",", ".");
+                            if (outputValue == "")
+                            {
+                                outputValue = converted;
+                            }
+                            else
+                            {
+                                outputValue = outputValue + "," + converted;
+                            }
+                        }
+                        break;
+
+
+
+                    case "_Margin":
+
+                        int axisPosition = 0;
+                        string[] centerValuesCenter = outputValue.Split(',');
+                        outputValue = "";
+
+                        foreach (string eachValue in centerValuesCenter)
+                        {
+                            outputDouble = double.Parse(eachValue);
+                            axisPosition = axisPosition + 1;
+                            // Margin is left, top, right, bottom: items 1 and 3 use width, 2 and 4
+                            // height; extra items stay unscaled.
+                            if (axisPosition == 1 || axisPosition == 3)
+                            {
+                                outputDouble = deviceToDesignerAgg_W * outputDouble;
+                            }
+                            if (axisPosition == 2 || axisPosition == 4)
+                            {
+                                outputDouble = deviceToDassignerAgg_H * outputDouble;
+                            }
+                            string converted = outputDouble.ToString();
+                            converted = converted.Replace(",", ".");
+                            if (outputValue == "")
+                            {
+                                outputValue = converted;
+                            }
+                            else
+                            {
+                                outputValue = outputValue + "," + converted;
+                            }
+                        }
+                        break;
+
+
+                    case "_CornerRadius":
+
+                        string[] cornerValues = outputValue.Split(',');
+                        outputValue = "";
+                        foreach (string eachValue in cornerValues)
+                        {
+                            outputDouble = double.Parse(eachValue);
+                            outputDouble = deviceToDassignerAgg_H * outputDouble;
+                            string converted = outputDouble.ToString();
+                            converted = converted.Replace(",", ".");
+                            if (outputValue == "")
+                            {
+                                outputValue = converted;
+                            }
+                            else
+                            {
+                                outputValue = outputValue + "," + converted;
+                            }
+                        }
+
+
+                        break;
+                
+                }
+            }
+
+
+
+            string index4 = "";
+
+            // The prefix before "_" names the sibling folder keys, e.g. "Logo_FileName" reads
+            // "Logo_FileFolder".
+            int initialSegment = PropertyName.IndexOf("_", 0);
+            string firstSegment = StringExtensions.Left(PropertyName, initialSegment);
+
+
+            switch (propertyConversionType)
+            {
+
+                case "_FileFolder":
+
+                    // The theme path ends in a separator in GetProperties, so no slash is added
+                    // here.
+                    outputValue = themePath + "My Theme Projects/" + selectedTheme + "/Media/" + outputValue;
+
+                    break;
+
+                case "_FileName":
+
+                    index4 = StringExtensions.KeyValue(GetProperties, firstSegment + "_FileFolder");
+
+
+                    // Without a folder key, file names resolve to an empty string.
+                    if (index4 != "")
+                    {
+                        string ext = ".png";
+
+
+                        index4 = themePath + "My Theme Projects/" + selectedTheme + "/Media/" + index4;
+
+
+                        // Arguments are passed in a different order than in GetMediaFileName.
+                        string fallbackFileName = Functions.ReturnFileName( index4, "", selectedPlatform, selectedGame, StringExtensions.KeyValue(GetProperties, firstSegment + "_FallbackFileName"), ext);
+                        outputValue = Functions.ReturnFileName( index4, "", selectedPlatform, selectedGame, outputValue, ext);
+
+
+                        if (outputValue != "" && fallbackFileName != "" && !System.IO.File.Exists(outputValue))
+                        {
+                            outputValue = fallbackFileName;
+                        }
+                    }
+                    else
+                    {
+                        outputValue = "";
+                    }
+
+                    break;
+
+
+                case "_OpacityMaskFileName":
+
+                    firstSegment = StringExtensions.Left(PropertyName, initialSegment);
+                    index4 = StringExtensions.KeyValue(GetProperties, firstSegment + "_OpacityMaskFileFolder");
+
+
+                    if (index4 != "")
+                    {
+                        outputValue = themePath + "My Theme Projects/" + selectedTheme + "/Media/" + index4 + "/" + outputValue;
+                    }
+                    else
+                    {
+                        outputValue = "";
+                    }
+                    break;
+
+
+
+                case "_ForegroundImageFileName":
+
+                    firstSegment = StringExtensions.Left(PropertyName, initialSegment);
+                    index4 = StringExtensions.KeyValue(GetProperties, firstSegment + "_ForegroundImageFileFolder");
+
+
+                    if (index4 != "")
+                    {
+                        outputValue = themePath + "My Theme Projects/" + selectedTheme + "/Media/" + index4 + "/" + outputValue;
+                    }
+                    else
+                    {
+                        outputValue = "";
+                    }
+                    break;
+
+
+
+
+
+            }
+
+
+            return outputValue;
+
+        }
+
+
+
+        //============================================================
+        public object[] ConvertBack(
+            object value
+            , System.Type[] targetTypes
+            , object parameter
+            , System.Globalization.CultureInfo culture
+        )
+        {
+            return new object[] {
+                value
+                , System.Windows.Data.Binding.DoNothing
+            };
+        }
+    }
+
+}
