@@ -57,8 +57,7 @@ namespace COMMUNITYconverters
 
             try
             {
-                // Slot 5 is read here, so the layout template field always repeats the game value.
-                canvasLayoutTemplate = (string)values[5];
+                canvasLayoutTemplate = (string)values[6];
             }
             catch
             {
@@ -131,15 +130,13 @@ namespace COMMUNITYconverters
                 }
             }
 
-            // Header keys are shifted: FilterView holds the platform, SelectedPlatform the game
-            // and SelectedGame the template. Readers must use these keys as written.
             themeData = "CanvasW<" + canvasWidth.ToString() + "/>"
                 + "CanvasH<" + canvasHeight.ToString() + "/>"
                 + "ThemePath<" + themeDataPath_Local + "/>"
                 + "ThemeName<" + selectedTheme + "/>"
-                + "FilterView<" + selectedPlatform + "/>"
-                + "SelectedPlatform<" + selectedGame + "/>"
-                + "SelectedGame<" + canvasLayoutTemplate + "/>"
+                + "FilterView<" + selectedView + "/>"
+                + "SelectedPlatform<" + selectedPlatform + "/>"
+                + "SelectedGame<" + selectedGame + "/>"
                 + "PrefsPath<" + prefsFile + "/>"
                 + themeData;
 

@@ -39,8 +39,6 @@ namespace COMMUNITYconverters
             string canvasH = StringExtensions.KeyValue(GetProperties, "CanvasH");
             string themePath = StringExtensions.KeyValue(GetProperties, "ThemePath");
             string selectedTheme = StringExtensions.KeyValue(GetProperties, "ThemeName");
-            // "SelectedPlatform" here holds the game, and "SelectedGame" holds the template,
-            // because of the header order in GetProperties.
             string selectedPlatform = Functions.ScrubInvalidCharactersFromString(StringExtensions.KeyValue(GetProperties, "SelectedPlatform"));
             string selectedGame = StringExtensions.KeyValue(GetProperties, "SelectedGame");
 
@@ -326,7 +324,6 @@ namespace COMMUNITYconverters
                         index4 = themePath + "My Theme Projects/" + selectedTheme + "/Media/" + index4;
 
 
-                        // Arguments are passed in a different order than in GetMediaFileName.
                         string fallbackFileName = Functions.ReturnFileName( index4, "", selectedPlatform, selectedGame, StringExtensions.KeyValue(GetProperties, firstSegment + "_FallbackFileName"), ext);
                         outputValue = Functions.ReturnFileName( index4, "", selectedPlatform, selectedGame, outputValue, ext);
 
