@@ -84,11 +84,11 @@ namespace COMMUNITYconverters
 
                     // The fallback is resolved first so the main file can be swapped for it when
                     // missing.
-                    string fallbackFileName = Functions.ReturnFileName( thirdSegment_FileName, selectedPlatform, selectedGame, themePath, secondSegment_FileName, ext);
+                    string fallbackFileName = Functions.ReturnFileName( thirdSegment_FileName, "", selectedPlatform, selectedGame, secondSegment_FileName, ext);
                     fallbackFileName = Functions.ConvertUriToLocal( fallbackFileName);
 
 
-                    firstSegment_FileName = Functions.ReturnFileName( thirdSegment_FileName, selectedPlatform, selectedGame, themePath, firstSegment_FileName, ext);
+                    firstSegment_FileName = Functions.ReturnFileName( thirdSegment_FileName, "", selectedPlatform, selectedGame, firstSegment_FileName, ext);
                     firstSegment_FileName = Functions.ConvertUriToLocal( firstSegment_FileName);
 
 
