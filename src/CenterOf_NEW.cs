@@ -44,11 +44,11 @@ namespace COMMUNITYconverters
             {
                 double centerValue = position;
 
-                // Adds half of the second value, so it must already be a half size; e.g. 100 and
-                // 40 give 120. Zero or negative sizes leave the position unchanged.
+                // Adds the half size; e.g. 100 and 40 give 140. Zero or negative sizes leave the
+                // position unchanged.
                 if (halfSize > 0)
                 {
-                    centerValue = centerValue + (halfSize / 2);
+                    centerValue = centerValue + halfSize;
                 }
 
                 outputValue = centerValue.ToString();
