@@ -89,12 +89,11 @@ namespace COMMUNITYconverters
             if(counterIndex >= counterTotalLowerBound && counterIndex <= counterTotalUpperBound)
             {
                 outputValue = linesArray[counterIndex].Trim();
-                // Anything from the first "/" on is cut off, and so is one character before it,
-                // e.g. "Arcade /x" becomes "Arcade".
+                // Anything from the first "/" on is cut off, e.g. "Arcade /x" becomes "Arcade".
                 int commentIndex = outputValue.IndexOf("/");
                 if (commentIndex != -1)
                 {
-                    outputValue = StringExtensions.Left(outputValue, commentIndex - 1).Trim();
+                    outputValue = StringExtensions.Left(outputValue, commentIndex).Trim();
                 }
             }
             
