@@ -17,8 +17,6 @@ namespace COMMUNITYconverters
             string sReturnFile = "";
             string sDirectory, sgameTitle, sCustomImageFile, sSearchForm, sExtension;
             int iInstance = 0;
-            // values[2] may be unset. Its ToString then gives non-empty text, and that would be
-            // taken as a custom file name.
             if (values[0] == DependencyProperty.UnsetValue || values[1] == DependencyProperty.UnsetValue || values[3] == DependencyProperty.UnsetValue)
             {
                 return "";
@@ -41,7 +39,7 @@ namespace COMMUNITYconverters
             }
             try
             {
-                sCustomImageFile = values[2].ToString();
+                sCustomImageFile = (string)values[2];
             }
             catch
             {
