@@ -14,8 +14,8 @@ namespace COMMUNITYconverters
     {
         public Object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
-            // values[1] must not be null, because ToString on null throws here.
-            if (string.IsNullOrEmpty(values[1].ToString()))
+            // A null, unset or empty format gives null.
+            if (string.IsNullOrEmpty(values[1] as string))
             {
                 return null;
             }

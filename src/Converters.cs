@@ -31,15 +31,15 @@ namespace COMMUNITYconverters
                         // Fifth input value (values[4]) is a Boolean (YES/NO) indicating whether invalid characters should
                         // be removed from the value prior to return.
 
-                        if (String.IsNullOrEmpty(values[0].ToString()) ||
+                        if (String.IsNullOrEmpty(values[0]?.ToString()) ||
                             values[0] == DependencyProperty.UnsetValue ||
-                            String.IsNullOrEmpty(values[1].ToString()) ||
+                            String.IsNullOrEmpty(values[1]?.ToString()) ||
                             values[1] == DependencyProperty.UnsetValue ||
-                            String.IsNullOrEmpty(values[2].ToString()) ||
+                            String.IsNullOrEmpty(values[2]?.ToString()) ||
                             values[2] == DependencyProperty.UnsetValue ||
-                            String.IsNullOrEmpty(values[3].ToString()) ||
+                            String.IsNullOrEmpty(values[3]?.ToString()) ||
                             values[3] == DependencyProperty.UnsetValue ||
-                            String.IsNullOrEmpty(values[4].ToString()) ||
+                            String.IsNullOrEmpty(values[4]?.ToString()) ||
                             values[4] == DependencyProperty.UnsetValue)
                         { return "";}
 
@@ -129,9 +129,9 @@ namespace COMMUNITYconverters
         {
                 public Object Convert(Object[] values, Type targetType, Object parameter, CultureInfo culture)
                 {
-                        if (String.IsNullOrEmpty(values[0].ToString()) ||
+                        if (String.IsNullOrEmpty(values[0]?.ToString()) ||
                             values[0] == DependencyProperty.UnsetValue ||
-                            String.IsNullOrEmpty(values[1].ToString()) ||
+                            String.IsNullOrEmpty(values[1]?.ToString()) ||
                             values[1] == DependencyProperty.UnsetValue)
                         { return "";}
 
@@ -270,7 +270,7 @@ namespace COMMUNITYconverters
                         // At this point we have our image, either as is, or as a grayscale image.
                         // We will determine here if we're being asked to overlay something so we
                         // branch off to one final image defined group for final export.
-                        if (!String.IsNullOrEmpty(mypath) && myOverlay.ToUpper() == "TRUE" && !String.IsNullOrEmpty(myOverlayFontPattern))
+                        if (!String.IsNullOrEmpty(mypath) && myOverlay?.ToUpper() == "TRUE" && !String.IsNullOrEmpty(myOverlayFontPattern))
                         {
 
                                 // The overlay is used only when the overlay setting is "TRUE" in

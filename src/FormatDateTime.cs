@@ -20,8 +20,8 @@ namespace COMMUNITYconverters
             //  1 TimeFormat
 
             if (
-                string.IsNullOrEmpty(values[0].ToString())
-                || string.IsNullOrEmpty(values[1].ToString())
+                string.IsNullOrEmpty(values[0]?.ToString())
+                || string.IsNullOrEmpty(values[1]?.ToString())
             )
             {
                 // Both values must be strings; the casts below throw otherwise and the catch

@@ -61,22 +61,22 @@ namespace COMMUNITYconverters
                 // Parts 1, 3, 5 and 7 are offsets and parts 2, 4, 6 and 8 are colors. Fewer than
                 // nine parts throws IndexOutOfRangeException, and any parts after the ninth are
                 // ignored.
-                gradientStop.Offset = double.Parse(values[1], styles, cultures);
+                gradientStop.Offset = double.Parse(values[1].Replace(",", "."), styles, cultures);
                 gradientStop.Color = (Color)ColorConverter.ConvertFromString(values[2]);
                 linearGradient.GradientStops.Add(gradientStop);
 
                 gradientStop = new GradientStop();
-                gradientStop.Offset = double.Parse(values[3], styles, cultures);
+                gradientStop.Offset = double.Parse(values[3].Replace(",", "."), styles, cultures);
                 gradientStop.Color = (Color)ColorConverter.ConvertFromString(values[4]);
                 linearGradient.GradientStops.Add(gradientStop);
 
                 gradientStop = new GradientStop();
-                gradientStop.Offset = double.Parse(values[5], styles, cultures);
+                gradientStop.Offset = double.Parse(values[5].Replace(",", "."), styles, cultures);
                 gradientStop.Color = (Color)ColorConverter.ConvertFromString(values[6]);
                 linearGradient.GradientStops.Add(gradientStop);
 
                 gradientStop = new GradientStop();
-                gradientStop.Offset = double.Parse(values[7], styles, cultures);
+                gradientStop.Offset = double.Parse(values[7].Replace(",", "."), styles, cultures);
                 gradientStop.Color = (Color)ColorConverter.ConvertFromString(values[8]);
                 linearGradient.GradientStops.Add(gradientStop);
 
@@ -427,7 +427,7 @@ namespace COMMUNITYconverters
                 {
                     if (powerlinestatus == PowerLineStatus.Online)
                     {
-                        if (powerstatus.BatteryChargeStatus == BatteryChargeStatus.Charging)
+                        if (powerstatus.BatteryChargeStatus.HasFlag(BatteryChargeStatus.Charging))
                         {
                             sc_battery_status = "2";
                         }

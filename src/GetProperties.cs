@@ -23,10 +23,10 @@ namespace COMMUNITYconverters
             //  6 CanvasLayoutTemplate
 
             if (
-                string.IsNullOrEmpty(values[1].ToString())
-                || string.IsNullOrEmpty(values[2].ToString())
-                || string.IsNullOrEmpty(values[3].ToString())
-                || string.IsNullOrEmpty(values[5].ToString())
+                string.IsNullOrEmpty(values[1]?.ToString())
+                || string.IsNullOrEmpty(values[2]?.ToString())
+                || string.IsNullOrEmpty(values[3]?.ToString())
+                || string.IsNullOrEmpty(values[5]?.ToString())
             )
             {
                 // Slot 4 may be empty; the platform part of the first file name is then empty.

@@ -21,8 +21,8 @@ namespace COMMUNITYconverters
             //  1 PropertyName
 
             if (
-                string.IsNullOrEmpty(values[0].ToString())
-                || string.IsNullOrEmpty(values[1].ToString())
+                string.IsNullOrEmpty(values[0]?.ToString())
+                || string.IsNullOrEmpty(values[1]?.ToString())
             )
             {
                 // Slot 0 must be the text built by GetProperties, with "Key<value/>" headers.
@@ -110,10 +110,9 @@ namespace COMMUNITYconverters
 
 
 
-                // Width is parsed with the current culture but height with invariant culture, so a
-                // decimal width may parse differently.
-                designerResolutionW = double.Parse(StringExtensions.KeyValue(GetProperties, "Editor_ResolutionW"));
-                designerResolutionH = double.Parse(StringExtensions.KeyValue(GetProperties, "Editor_ResolutionH"), System.Globalization.NumberFormatInfo.InvariantInfo);
+                // A missing or unreadable design size is read as 0.
+                double.TryParse(StringExtensions.KeyValue(GetProperties, "Editor_ResolutionW"), System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.NumberFormatInfo.InvariantInfo, out designerResolutionW);
+                double.TryParse(StringExtensions.KeyValue(GetProperties, "Editor_ResolutionH"), System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.NumberFormatInfo.InvariantInfo, out designerResolutionH);
 
 
 
@@ -144,7 +143,7 @@ namespace COMMUNITYconverters
                 double outputDouble = 0;
                 try
                 {
-                    outputDouble = double.Parse(outputValue);
+                    outputDouble = double.Parse(outputValue, System.Globalization.NumberFormatInfo.InvariantInfo);
                 }
                 catch
                 {
@@ -212,7 +211,7 @@ namespace COMMUNITYconverters
                         outputValue = "";
                         foreach (string eachValue in cornerValuesCorner)
                         {
-                            outputDouble = double.Parse(eachValue);
+                            outputDouble = double.Parse(eachValue, System.Globalization.NumberFormatInfo.InvariantInfo);
                             outputDouble = deviceToDassignerAgg_H * outputDouble;
                             string converted = outputDouble.ToString();
                             converted = converted.Replace(",", ".");
@@ -237,7 +236,7 @@ namespace COMMUNITYconverters
 
                         foreach (string eachValue in centerValuesCenter)
                         {
-                            outputDouble = double.Parse(eachValue);
+                            outputDouble = double.Parse(eachValue, System.Globalization.NumberFormatInfo.InvariantInfo);
                             axisPosition = axisPosition + 1;
                             // Margin is left, top, right, bottom: items 1 and 3 use width, 2 and 4
                             // height; extra items stay unscaled.
@@ -269,7 +268,7 @@ namespace COMMUNITYconverters
                         outputValue = "";
                         foreach (string eachValue in cornerValues)
                         {
-                            outputDouble = double.Parse(eachValue);
+                            outputDouble = double.Parse(eachValue, System.Globalization.NumberFormatInfo.InvariantInfo);
                             outputDouble = deviceToDassignerAgg_H * outputDouble;
                             string converted = outputDouble.ToString();
                             converted = converted.Replace(",", ".");

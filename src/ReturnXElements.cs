@@ -29,9 +29,9 @@ namespace COMMUNITYconverters
                 return "";
             }
 
-            if (string.IsNullOrEmpty(values[2].ToString())
-               || string.IsNullOrEmpty(values[3].ToString())
-               || string.IsNullOrEmpty(values[4].ToString())
+            if (string.IsNullOrEmpty(values[2]?.ToString())
+               || string.IsNullOrEmpty(values[3]?.ToString())
+               || string.IsNullOrEmpty(values[4]?.ToString())
             )
             {
                 return null;

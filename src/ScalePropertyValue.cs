@@ -20,8 +20,8 @@ namespace COMMUNITYconverters
             //  1 DesignerNewValue
             //#####################################################################################
             if (
-                string.IsNullOrEmpty(values[0].ToString())
-                || string.IsNullOrEmpty(values[1].ToString())
+                string.IsNullOrEmpty(values[0] as string)
+                || string.IsNullOrEmpty(values[1]?.ToString())
             )
             {
                 return "";
@@ -38,9 +38,7 @@ namespace COMMUNITYconverters
             {
                 propertyType = myConstruct[0];
                 propertyValue = myConstruct[1];
-                // Parsing uses the current culture, so a dot-decimal design value may misread on
-                // comma-decimal systems.
-                designerOldValue = double.Parse(myConstruct[2]);
+                designerOldValue = double.Parse(myConstruct[2], System.Globalization.NumberFormatInfo.InvariantInfo);
                 designerNewValue = (double)values[1];
             }
             catch
@@ -70,7 +68,7 @@ namespace COMMUNITYconverters
             outputValue = 0;
             try
             {
-                outputValue = double.Parse(propertyValue);
+                outputValue = double.Parse(propertyValue, System.Globalization.NumberFormatInfo.InvariantInfo);
             }
             catch
             {
@@ -186,7 +184,7 @@ namespace COMMUNITYconverters
                     absoluteValue = "";
                     foreach (string eachValue in cornerOldValues)
                     {
-                        outputValue = double.Parse(eachValue);
+                        outputValue = double.Parse(eachValue, System.Globalization.NumberFormatInfo.InvariantInfo);
                         outputValue = scaleY * outputValue;
                         string converted = outputValue.ToString();
                         converted = converted.Replace(",", ".");
@@ -223,7 +221,7 @@ namespace COMMUNITYconverters
                     absoluteValue = "";
                     foreach (string eachValue in centerOldValues)
                     {
-                        outputValue = double.Parse(eachValue);
+                        outputValue = double.Parse(eachValue, System.Globalization.NumberFormatInfo.InvariantInfo);
                         outputValue = scaleY * outputValue;
                         string converted = outputValue.ToString();
                         converted = converted.Replace(",", ".");

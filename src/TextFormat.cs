@@ -47,7 +47,7 @@ namespace COMMUNITYconverters
                         value = value.ToUpper();
                         break;
                     case "0":
-                        value = value.Left(1);
+                        value = value.Split('.', ',')[0];
                         break;
                     // "4.25" becomes "4.2". A comma used as the decimal separator is first changed
                     // to a dot.
@@ -64,7 +64,7 @@ namespace COMMUNITYconverters
                                 value = value.Replace(",", ".");
                                 break;
                         }
-                        value = value.Left(3);
+                        value = value.IndexOf('.') < 0 ? value + ".0" : value.Left(value.IndexOf('.') + 2);
                         break;
                 }
 

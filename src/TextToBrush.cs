@@ -20,10 +20,9 @@ namespace COMMUNITYconverters
             NumberStyles styles = NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands; // <-- Accept . as well as , (comma) in terms of numbers
             CultureInfo cultures = new CultureInfo("en-US");                                    // <-- use en-US for localization purposes - english to parse, not the user currency or other settings.
 
-            // A null value throws here, because ToString is called on it.
-            if (string.IsNullOrEmpty(value.ToString()))
+            if (string.IsNullOrEmpty(value?.ToString()))
             {
-                // An empty value gives the string "Transparent", not a brush.
+                // A null or empty value gives the string "Transparent", not a brush.
                 return defaultValue;
             }
 
@@ -52,22 +51,22 @@ namespace COMMUNITYconverters
                 gradientStop = new GradientStop();
                 // Exactly nine colon-separated parts are required, as in ConvertTextToBrush. Fewer
                 // parts throw.
-                gradientStop.Offset = double.Parse(values[1], styles, cultures);
+                gradientStop.Offset = double.Parse(values[1].Replace(",", "."), styles, cultures);
                 gradientStop.Color = (Color)ColorConverter.ConvertFromString(values[2]);
                 linearGradient.GradientStops.Add(gradientStop);
 
                 gradientStop = new GradientStop();
-                gradientStop.Offset = double.Parse(values[3], styles, cultures);
+                gradientStop.Offset = double.Parse(values[3].Replace(",", "."), styles, cultures);
                 gradientStop.Color = (Color)ColorConverter.ConvertFromString(values[4]);
                 linearGradient.GradientStops.Add(gradientStop);
 
                 gradientStop = new GradientStop();
-                gradientStop.Offset = double.Parse(values[5], styles, cultures);
+                gradientStop.Offset = double.Parse(values[5].Replace(",", "."), styles, cultures);
                 gradientStop.Color = (Color)ColorConverter.ConvertFromString(values[6]);
                 linearGradient.GradientStops.Add(gradientStop);
 
                 gradientStop = new GradientStop();
-                gradientStop.Offset = double.Parse(values[7], styles, cultures);
+                gradientStop.Offset = double.Parse(values[7].Replace(",", "."), styles, cultures);
                 gradientStop.Color = (Color)ColorConverter.ConvertFromString(values[8]);
                 linearGradient.GradientStops.Add(gradientStop);
 

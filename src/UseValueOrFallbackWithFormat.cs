@@ -21,7 +21,7 @@ namespace COMMUNITYconverters
             string value;
             try
             {
-                value = values[0].ToString();
+                value = values[0]?.ToString();
             }
             catch
             {
@@ -80,10 +80,10 @@ namespace COMMUNITYconverters
                         value = value.ToUpper();
                         break;
                     case "0":
-                        value = value.Left(1);
+                        value = value.Split('.', ',')[0];
                         break;
-                    // "0.0" keeps the first three characters, e.g. "7" becomes "7.0" and "3,75"
-                    // becomes "3.7". The value is truncated, not rounded.
+                    // "0.0" keeps one decimal, e.g. "7" becomes "7.0" and "3,75" becomes "3.7".
+                    // The value is truncated, not rounded.
                     case "0.0":
                         switch (value.Length)
                         {
@@ -97,7 +97,7 @@ namespace COMMUNITYconverters
                                 value = value.Replace(",", ".");
                                 break;
                         }
-                        value = value.Left(3);
+                        value = value.IndexOf('.') < 0 ? value + ".0" : value.Left(value.IndexOf('.') + 2);
                         break;
                 }
 
