@@ -29,7 +29,7 @@ namespace COMMUNITYconverters
 
             if (string.IsNullOrEmpty(sValueIn))
             {
-                return (SolidColorBrush)myBrush;
+                return myBrush;
             }
 
             string[] values = sValueIn.Split(':');
@@ -94,17 +94,17 @@ namespace COMMUNITYconverters
         public static string ScrubInvalidCharactersFromString(string sValueIn)
         {
             StringBuilder sb = new StringBuilder(sValueIn);
-            string k1 = '\u0022'.ToString(), k2 = '\u0027'.ToString();
+            string doubleQuote = '\u0022'.ToString(), singleQuote = '\u0027'.ToString();
             sb.Replace("\\", "_");
             sb.Replace("/", "_");
             sb.Replace(":", "_");
             sb.Replace("*", "_");
             sb.Replace("?", "_");
-            sb.Replace(k1, "_");
+            sb.Replace(doubleQuote, "_");
             sb.Replace("<", "_");
             sb.Replace(">", "_");
             sb.Replace("|", "_");
-            sb.Replace(k2, "_");
+            sb.Replace(singleQuote, "_");
             return sb.ToString();
         }
         /// <summary>
@@ -223,7 +223,7 @@ namespace COMMUNITYconverters
             string[] strMatchingWords = new string[0];
             string sTemp = sStringIn.Trim();
             sTemp = sTemp.ToUpper();
-            string x1 = '\u0022'.ToString();
+            string doubleQuote = '\u0022'.ToString();
 
             if (string.IsNullOrEmpty(sTemp) == false && string.IsNullOrEmpty(StopCharacter) == false)
             {
@@ -282,7 +282,7 @@ namespace COMMUNITYconverters
             sTemp = sTemp.Replace("É", "E");
             sTemp = sTemp.Replace("À", "A");
             sTemp = sTemp.Replace("'", " ");
-            sTemp = sTemp.Replace(x1, " ");
+            sTemp = sTemp.Replace(doubleQuote, " ");
             // Runs of separators produce empty entries, and those are dropped below.
             string[] words = sTemp.Split(' ');
             if (words.Length > 0)
@@ -310,31 +310,31 @@ namespace COMMUNITYconverters
             string localpath = uripath;
             if (uripath.ToUpper().IndexOf("PACK://SITEOFORIGIN", 0) != -1)   // Converts a URI to a local file path.
             {
-                string exectuablepath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-                string exectuablepathupper = exectuablepath.ToUpper();
-                int newposition = exectuablepathupper.IndexOf("\\THEMES\\", 0);
+                string executablepath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+                string executablepathupper = executablepath.ToUpper();
+                int newposition = executablepathupper.IndexOf("\\THEMES\\", 0);
                 // A match at index 0 is not accepted, because a drive or root prefix is expected
                 // before "\THEMES\".
                 if (newposition > 0)     
                 {
-                    exectuablepath = exectuablepath.Left(newposition);    
-                    exectuablepathupper = uripath.ToUpper();
-                    newposition = exectuablepathupper.IndexOf("/THEMES/", 0);
+                    executablepath = executablepath.Left(newposition);    
+                    executablepathupper = uripath.ToUpper();
+                    newposition = executablepathupper.IndexOf("/THEMES/", 0);
                     if (newposition == -1)
                     {
-                        newposition = exectuablepathupper.IndexOf("/IMAGES/", 0);
+                        newposition = executablepathupper.IndexOf("/IMAGES/", 0);
                         if (newposition == -1)
                         {
-                            newposition = exectuablepathupper.IndexOf("/DATA/", 0);
+                            newposition = executablepathupper.IndexOf("/DATA/", 0);
                         }
                     }
                     if (newposition > 0)
                     {
-                        int newlength = exectuablepathupper.Length;
+                        int newlength = executablepathupper.Length;
                         // Right keeps the tail of the URI that starts at the matched folder
                         // marker, e.g. "/Images/Logo.png".
                         string data = uripath.Right(newlength - newposition);
-                        localpath = exectuablepath + data;
+                        localpath = executablepath + data;
                         localpath = localpath.Replace("/", @"\");
                     }
                 }
