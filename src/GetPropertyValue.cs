@@ -128,14 +128,14 @@ namespace COMMUNITYconverters
                     deviceToDesignerAgg_W = 0;
                 }
 
-                double deviceToDassignerAgg_H;
+                double deviceToDesignerAgg_H;
                 try
                 {
-                    deviceToDassignerAgg_H = deviceResolutionH / designerResolutionH;
+                    deviceToDesignerAgg_H = deviceResolutionH / designerResolutionH;
                 }
                 catch
                 {
-                    deviceToDassignerAgg_H = 0;
+                    deviceToDesignerAgg_H = 0;
                 }
 
 
@@ -176,7 +176,7 @@ namespace COMMUNITYconverters
 
                     case "_VerticalSpacing":
                         
-                        outputDouble = deviceToDassignerAgg_H * outputDouble;
+                        outputDouble = deviceToDesignerAgg_H * outputDouble;
 
                         outputValue = outputDouble.ToString();
                         outputValue = outputValue.Replace(",", ".");
@@ -207,12 +207,12 @@ namespace COMMUNITYconverters
                     case "_BorderThickness":
 
                         // Border thickness uses the height ratio for all sides.
-                        string[] cornerValuesCorner = outputValue.Split(',');
+                        string[] borderValues = outputValue.Split(',');
                         outputValue = "";
-                        foreach (string eachValue in cornerValuesCorner)
+                        foreach (string eachValue in borderValues)
                         {
                             outputDouble = double.Parse(eachValue, System.Globalization.NumberFormatInfo.InvariantInfo);
-                            outputDouble = deviceToDassignerAgg_H * outputDouble;
+                            outputDouble = deviceToDesignerAgg_H * outputDouble;
                             string converted = outputDouble.ToString();
                             converted = converted.Replace(",", ".");
                             if (outputValue == "")
@@ -231,10 +231,10 @@ namespace COMMUNITYconverters
                     case "_Margin":
 
                         int axisPosition = 0;
-                        string[] centerValuesCenter = outputValue.Split(',');
+                        string[] marginValues = outputValue.Split(',');
                         outputValue = "";
 
-                        foreach (string eachValue in centerValuesCenter)
+                        foreach (string eachValue in marginValues)
                         {
                             outputDouble = double.Parse(eachValue, System.Globalization.NumberFormatInfo.InvariantInfo);
                             axisPosition = axisPosition + 1;
@@ -246,7 +246,7 @@ namespace COMMUNITYconverters
                             }
                             if (axisPosition == 2 || axisPosition == 4)
                             {
-                                outputDouble = deviceToDassignerAgg_H * outputDouble;
+                                outputDouble = deviceToDesignerAgg_H * outputDouble;
                             }
                             string converted = outputDouble.ToString();
                             converted = converted.Replace(",", ".");
@@ -269,7 +269,7 @@ namespace COMMUNITYconverters
                         foreach (string eachValue in cornerValues)
                         {
                             outputDouble = double.Parse(eachValue, System.Globalization.NumberFormatInfo.InvariantInfo);
-                            outputDouble = deviceToDassignerAgg_H * outputDouble;
+                            outputDouble = deviceToDesignerAgg_H * outputDouble;
                             string converted = outputDouble.ToString();
                             converted = converted.Replace(",", ".");
                             if (outputValue == "")
@@ -290,7 +290,7 @@ namespace COMMUNITYconverters
 
 
 
-            string index4 = "";
+            string fileFolder = "";
 
             // The prefix before "_" names the sibling folder keys, e.g. "Logo_FileName" reads
             // "Logo_FileFolder".
@@ -311,20 +311,20 @@ namespace COMMUNITYconverters
 
                 case "_FileName":
 
-                    index4 = StringExtensions.KeyValue(GetProperties, firstSegment + "_FileFolder");
+                    fileFolder = StringExtensions.KeyValue(GetProperties, firstSegment + "_FileFolder");
 
 
                     // Without a folder key, file names resolve to an empty string.
-                    if (index4 != "")
+                    if (fileFolder != "")
                     {
                         string ext = ".png";
 
 
-                        index4 = themePath + "My Theme Projects/" + selectedTheme + "/Media/" + index4;
+                        fileFolder = themePath + "My Theme Projects/" + selectedTheme + "/Media/" + fileFolder;
 
 
-                        string fallbackFileName = Functions.ReturnFileName( index4, "", selectedPlatform, selectedGame, StringExtensions.KeyValue(GetProperties, firstSegment + "_FallbackFileName"), ext);
-                        outputValue = Functions.ReturnFileName( index4, "", selectedPlatform, selectedGame, outputValue, ext);
+                        string fallbackFileName = Functions.ReturnFileName( fileFolder, "", selectedPlatform, selectedGame, StringExtensions.KeyValue(GetProperties, firstSegment + "_FallbackFileName"), ext);
+                        outputValue = Functions.ReturnFileName( fileFolder, "", selectedPlatform, selectedGame, outputValue, ext);
 
 
                         if (outputValue != "" && fallbackFileName != "" && !System.IO.File.Exists(outputValue))
@@ -343,12 +343,12 @@ namespace COMMUNITYconverters
                 case "_OpacityMaskFileName":
 
                     firstSegment = StringExtensions.Left(PropertyName, initialSegment);
-                    index4 = StringExtensions.KeyValue(GetProperties, firstSegment + "_OpacityMaskFileFolder");
+                    fileFolder = StringExtensions.KeyValue(GetProperties, firstSegment + "_OpacityMaskFileFolder");
 
 
-                    if (index4 != "")
+                    if (fileFolder != "")
                     {
-                        outputValue = themePath + "My Theme Projects/" + selectedTheme + "/Media/" + index4 + "/" + outputValue;
+                        outputValue = themePath + "My Theme Projects/" + selectedTheme + "/Media/" + fileFolder + "/" + outputValue;
                     }
                     else
                     {
@@ -361,12 +361,12 @@ namespace COMMUNITYconverters
                 case "_ForegroundImageFileName":
 
                     firstSegment = StringExtensions.Left(PropertyName, initialSegment);
-                    index4 = StringExtensions.KeyValue(GetProperties, firstSegment + "_ForegroundImageFileFolder");
+                    fileFolder = StringExtensions.KeyValue(GetProperties, firstSegment + "_ForegroundImageFileFolder");
 
 
-                    if (index4 != "")
+                    if (fileFolder != "")
                     {
-                        outputValue = themePath + "My Theme Projects/" + selectedTheme + "/Media/" + index4 + "/" + outputValue;
+                        outputValue = themePath + "My Theme Projects/" + selectedTheme + "/Media/" + fileFolder + "/" + outputValue;
                     }
                     else
                     {

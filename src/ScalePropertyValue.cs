@@ -65,7 +65,6 @@ namespace COMMUNITYconverters
             absoluteValue = "";
 
 
-            outputValue = 0;
             try
             {
                 outputValue = double.Parse(propertyValue, System.Globalization.NumberFormatInfo.InvariantInfo);
@@ -217,9 +216,9 @@ namespace COMMUNITYconverters
                     //1 = top
                     //2 = right
                     //3 = bottom
-                    string[] centerOldValues = propertyValue.Split(',');
+                    string[] borderOldValues = propertyValue.Split(',');
                     absoluteValue = "";
-                    foreach (string eachValue in centerOldValues)
+                    foreach (string eachValue in borderOldValues)
                     {
                         outputValue = double.Parse(eachValue, System.Globalization.NumberFormatInfo.InvariantInfo);
                         outputValue = scaleY * outputValue;
