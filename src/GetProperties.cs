@@ -71,16 +71,16 @@ namespace COMMUNITYconverters
                 // With no theme path, the root is the part of the assembly folder before
                 // "PLUGINS"; this throws if that text is absent.
                 themeDataPath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
-                int ii = themeDataPath.ToUpper().IndexOf("PLUGINS", 0);
-                themeDataPath_Local = StringExtensions.Left(themeDataPath, ii);
+                int pluginsIndex = themeDataPath.ToUpper().IndexOf("PLUGINS", 0);
+                themeDataPath_Local = StringExtensions.Left(themeDataPath, pluginsIndex);
             }
             else
             {
                 string themeDataPathSearch = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location).ToUpper();
-                int index2b = themeDataPathSearch.IndexOf("LAUNCHBOX\\THEMES", 0);
+                int themesIndex = themeDataPathSearch.IndexOf("LAUNCHBOX\\THEMES", 0);
                 // The upper-cased search path is cut before "LAUNCHBOX\\THEMES", so the root keeps
                 // upper case.
-                themeDataPath_Local = StringExtensions.Left(themeDataPathSearch, index2b) + "Launchbox\\Themes\\" + themeDataPath + "\\";
+                themeDataPath_Local = StringExtensions.Left(themeDataPathSearch, themesIndex) + "Launchbox\\Themes\\" + themeDataPath + "\\";
             }
 
             string selectedTheme = "";
