@@ -20,7 +20,7 @@ namespace COMMUNITYconverters
             //  2 CharacterSeparator
             //  3 InputIndex
             //  4 InputSeparator
-            //  5 ImageFormat
+            //  5 CaseFormat
 
             if (values[0] == System.Windows.DependencyProperty.UnsetValue)
             {
@@ -42,20 +42,20 @@ namespace COMMUNITYconverters
 
             string fullText = (string)values[0];
             string returnText = (string)values[1];
-            string separator_1 = (string)values[2];
+            string separator = (string)values[2];
             // The count must be an integer string; anything else throws out of the converter.
-            int ii = int.Parse((string)values[3]);
+            int itemCount = int.Parse((string)values[3]);
 
-            string separator_2 = (string)values[4];
+            string joiner = (string)values[4];
 
-            string imageFormat;
+            string caseFormat;
             try
             {
-                imageFormat = values[5].ToString();
+                caseFormat = values[5].ToString();
             }
             catch
             {
-                imageFormat = null;
+                caseFormat = null;
             }
 
 
@@ -65,7 +65,7 @@ namespace COMMUNITYconverters
             }
             else
             {
-                char[] separatorSplitter = separator_1.ToCharArray();
+                char[] separatorSplitter = separator.ToCharArray();
                 string[] linesArray = fullText.Split(separatorSplitter);
                 int counter = 0;
                 foreach (string line in linesArray)
@@ -74,7 +74,7 @@ namespace COMMUNITYconverters
                     string lineText = line;
                     
                     // Casing is applied per item, so joiners are never case-changed.
-                    switch (imageFormat)
+                    switch (caseFormat)
                     {
                         case "All lowercase":
                             lineText = lineText.ToLower();
@@ -92,12 +92,12 @@ namespace COMMUNITYconverters
                     }
                     else
                     {
-                        outputValue = outputValue + separator_2 + lineText;
+                        outputValue = outputValue + joiner + lineText;
                     }
 
                     // Joins items until the count is reached, e.g. "a|b|c" with count 2 and joiner
                     // ", " gives "a, b"; a count of zero or above the item count joins all.
-                    if (counter == ii)
+                    if (counter == itemCount)
                     {
                         return outputValue;
                     }
