@@ -163,13 +163,13 @@ namespace COMMUNITYconverters
                 }
 
 
-                // Despite its name, this flag is true when the name lacks a known media extension,
-                // so the media group suffix must be appended, e.g. "3DO" plus "_3D_Box_Front".
-                bool hasFileExtension_Search = false;
+                // This flag is true when the name lacks a known media extension, so the media group
+                // suffix must be appended, e.g. "3DO" plus "_3D_Box_Front".
+                bool lacksMediaExtension_Search = false;
                 string ext_Search = System.IO.Path.GetExtension(searchFileName);
                 if (string.IsNullOrEmpty(ext_Search))
                 {
-                    hasFileExtension_Search = true;
+                    lacksMediaExtension_Search = true;
                 }
                 else
                 {
@@ -183,11 +183,11 @@ namespace COMMUNITYconverters
                         case ".GIF":
                             break;
                         default:
-                            hasFileExtension_Search = true;
+                            lacksMediaExtension_Search = true;
                             break;
                     }
                 }
-                if (hasFileExtension_Search)
+                if (lacksMediaExtension_Search)
                 {
                     searchFileName = searchFileName + selectedFilterFileType;
                 }
@@ -220,11 +220,11 @@ namespace COMMUNITYconverters
                 if (!string.IsNullOrEmpty(fallbackFileName))
                 {
 
-                    bool hasFileExtension_Fallback = false;
+                    bool lacksMediaExtension_Fallback = false;
                     string ext_Fallback = System.IO.Path.GetExtension(fallbackFileName);
                     if (string.IsNullOrEmpty(ext_Fallback))
                     {
-                        hasFileExtension_Fallback = true;
+                        lacksMediaExtension_Fallback = true;
                     }
                     else
                     {
@@ -238,11 +238,11 @@ namespace COMMUNITYconverters
                             case ".GIF":
                                 break;
                             default:
-                                hasFileExtension_Fallback = true;
+                                lacksMediaExtension_Fallback = true;
                                 break;
                         }
                     }
-                    if (hasFileExtension_Fallback)
+                    if (lacksMediaExtension_Fallback)
                     {
                         fallbackFileName = fallbackFileName + selectedFilterFileType;
                     }
