@@ -15,7 +15,7 @@ namespace COMMUNITYconverters
         public Object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
             string sReturnFile = "";
-            string sDirectory, sgameTitle, sCustomImageFile, sSearchForm, sExtension;
+            string sDirectory, sPlatform, sCustomImageFile, sSearchForm, sExtension;
             int iInstance = 0;
             if (values[0] == DependencyProperty.UnsetValue || values[1] == DependencyProperty.UnsetValue || values[3] == DependencyProperty.UnsetValue)
             {
@@ -31,11 +31,11 @@ namespace COMMUNITYconverters
             }
             try
             {
-                sgameTitle = Functions.ScrubInvalidCharactersFromString(values[1].ToString());
+                sPlatform = Functions.ScrubInvalidCharactersFromString(values[1].ToString());
             }
             catch
             {
-                sgameTitle = "";
+                sPlatform = "";
             }
             try
             {
@@ -71,12 +71,11 @@ namespace COMMUNITYconverters
             }
 
 
-            sDirectory = sDirectory.Replace("@@PLATFORM@@", sgameTitle);
+            sDirectory = sDirectory.Replace("@@PLATFORM@@", sPlatform);
             if (string.IsNullOrEmpty(sDirectory) == false && string.IsNullOrEmpty(sCustomImageFile) == false)
             {
                 // The backslash is added here, so the directory should not end with one.
-                string sReturnValue = sDirectory + @"\" + sCustomImageFile + sExtension;
-                return sReturnValue;
+                return sDirectory + @"\" + sCustomImageFile + sExtension;
             }
             else
             {

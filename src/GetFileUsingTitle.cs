@@ -12,7 +12,7 @@ namespace COMMUNITYconverters
         public Object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
         {
             string sReturnFile = "";
-            string sDirectory, sgameTitle, sSearchForm, sExtension;
+            string sDirectory, sPlatform, sSearchForm, sExtension;
             int iInstance = 0;
 
             if (values[0] == DependencyProperty.UnsetValue || values[1] == DependencyProperty.UnsetValue || values[2] == DependencyProperty.UnsetValue)
@@ -30,11 +30,11 @@ namespace COMMUNITYconverters
             }
             try
             {
-                sgameTitle = Functions.ScrubInvalidCharactersFromString(values[1].ToString());
+                sPlatform = Functions.ScrubInvalidCharactersFromString(values[1].ToString());
             }
             catch
             {
-                sgameTitle = "";
+                sPlatform = "";
             }
             try
             {
@@ -74,7 +74,7 @@ namespace COMMUNITYconverters
             {
                 sTypeOfSearch = "";
             }
-            sDirectory = sDirectory.Replace("@@PLATFORM@@", sgameTitle);
+            sDirectory = sDirectory.Replace("@@PLATFORM@@", sPlatform);
             if (string.IsNullOrEmpty(sDirectory) == false && string.IsNullOrEmpty(sSearchForm) == false)
             {
                 if (sTypeOfSearch == "Exact")
