@@ -71,11 +71,9 @@ namespace COMMUNITYconverters
                 // can be used in a file name. For example, a template ending in "@@PLATFORM@@.xml"
                 // becomes that scrubbed name followed by ".xml".
                 Template = Template.Replace("@@PLATFORM@@", sReplaceWith);
-                string filePath;
-                filePath = Template;
                 // The result is tested for null and for existence before it is loaded, so a path
                 // that cannot be resolved simply falls through to the empty return.
-                filePath = Functions.ConvertUriToLocal(filePath);
+                string filePath = Functions.ConvertUriToLocal(Template);
 
                 // with the file path determined, see if the file exists and continue processing
                 if (filePath != null && System.IO.File.Exists(filePath))
