@@ -30,8 +30,7 @@ namespace COMMUNITYconverters
 
             if (values.GetUpperBound(0) == 0)
             {
-                defaultValue = (string)value;
-                return defaultValue;
+                return value;
             }
             else if(values.GetUpperBound(0) > 0)
             {
