@@ -163,8 +163,8 @@ namespace COMMUNITYconverters
                 }
 
 
-                // This flag is true when the name lacks a known media extension, so the media group
-                // suffix must be appended, e.g. "3DO" plus "_3D_Box_Front".
+                // A name without a known media extension gets the media group suffix, e.g. "3DO" plus
+                // "_3D_Box_Front".
                 bool lacksMediaExtension_Search = false;
                 string ext_Search = System.IO.Path.GetExtension(searchFileName);
                 if (string.IsNullOrEmpty(ext_Search))
